@@ -10,7 +10,7 @@ namespace Brirario
     public class PathTraceSerial : MonoBehaviour
     {
       
-        public string fileName = "PathTrace.dat";
+        public string fileName = "/PathTrace.dat";
         [MMReadOnly]
         public List<BrirarioPath> brirarioPaths;
 

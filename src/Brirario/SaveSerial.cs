@@ -10,7 +10,7 @@ namespace Brirario
     [AddComponentMenu("Brirario/Scripts/Utils/Save Serial")]
     public class SaveSerial : MonoBehaviour
     {
-        public string fileName = "SaveData.dat";
+        public string fileName = "/SaveData.dat";
 
         [MMReadOnly]
         public int score;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -83,6 +85,16 @@ namespace Brirario.Tests
 
             Assert.Equal(1, manager.PathContainer.transform.childCount);
             Assert.Equal(Points(1, 2), Assert.Single(NewPathTraceSerial().FindByName("Race Level")).points);
+        }
+
+        [Fact]
+        public void TheDefaultSaveFilesLandInsidePersistentDataPath()
+        {
+            new GameObject("Game").AddComponent<SaveSerial>().Start();
+            StartScene("Race Level").SavePath("Race Level");
+
+            Assert.Equal(new[] { "PathTrace.dat", "SaveData.dat" }, Directory.GetFiles(DataFolder).Select(Path.GetFileName).Order());
+            Assert.Equal(new[] { DataFolder }, Directory.GetFileSystemEntries(Root));
         }
     }
 }
