@@ -133,14 +133,14 @@ namespace Brirario
         }
 
         /// <summary>
-        /// Returns a blank LevelData with a null name when no entry matches, so callers get zero
-        /// values instead of null.
+        /// Returns a blank LevelData with a null name when no entry matches or the file holds no
+        /// levels, so callers get zero values instead of null.
         /// </summary>
         public LevelData FindByName(string levelName)
         {
             LoadGame();
 
-            for (int i = 0; i < levelDatas.Length; i++)
+            for (int i = 0; levelDatas != null && i < levelDatas.Length; i++)
             {
                 if (levelDatas[i].displayName == levelName)
                 {
@@ -174,13 +174,12 @@ namespace Brirario
             string debugtxt = "";
 
             debugtxt += string.Format("movementDeadzone: {0},\n",  movementDeadzone);
-            // Loading a deadzone-only file leaves levelDatas null, so Length here needs a file
-            // written by SeedData or SaveGame.
-            debugtxt += string.Format("level datas count: {0},\n", levelDatas.Length);
+            // Loading a deadzone-only file leaves levelDatas null, which counts as no levels.
+            debugtxt += string.Format("level datas count: {0},\n", levelDatas == null ? 0 : levelDatas.Length);
 
             debugtxt += "level datas:\n";
 
-            for (int i = 0; i < levelDatas.Length; i++)
+            for (int i = 0; levelDatas != null && i < levelDatas.Length; i++)
             {
                 debugtxt += "{\n";
                 debugtxt = debugtxt + "  displayName: " + levelDatas[i].displayName + ",\n";

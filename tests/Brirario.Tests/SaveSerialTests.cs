@@ -55,6 +55,8 @@ namespace Brirario.Tests
 
             Assert.Equal(0.25f, loaded.movementDeadzone);
             Assert.Null(loaded.levelDatas);
+            Assert.Null(loaded.FindByName("Race Level").displayName);
+            Assert.Contains("level datas count: 0,", loaded.ToString());
         }
 
         [Fact]
