@@ -38,10 +38,10 @@ namespace Brirario
         /// <summary>
         /// Sets the zoom clamp range
         /// </summary>
-        public void SetZoom(float x, float y)
+        public void SetZoom(float minZoom, float maxZoom)
         {
-            _minZoom = x;
-            _maxZoom = y;
+            _minZoom = minZoom;
+            _maxZoom = maxZoom;
         }
 
         /// <summary>
