@@ -123,8 +123,7 @@ namespace Brirario
            battleLevelData.displayName = "Battle Level";
            battleLevelData.savedKillCount = 0;
 
-            LevelData[] levels = new[] { trickLevelData, raceLevelData, battleLevelData };
-            data.levelDatas = levels;
+            data.levelDatas = new[] { trickLevelData, raceLevelData, battleLevelData };
             data.movementDeadzone = 0.25f;
 
             bf.Serialize(file, data);
