@@ -36,7 +36,7 @@ namespace Brirario
             if(paths.Count > 0)
             {
                 // Paths are appended by AddPath, so the last match is the newest run.
-                return paths[paths.Count - 1]; // the last one is the lastest because the file is alway written with the newest data at the bottom
+                return paths[paths.Count - 1];
             }
             return new BrirarioPath();
         }
